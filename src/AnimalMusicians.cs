@@ -76,7 +76,7 @@ public class AnimalMusicians : CaietMainGameScript
     private void RelistenAudio(GameObject target, EduUtils.Events.MouseEventType type)
     {
         // isRelistening blocks a second replay from starting while one is still playing.
-        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN && canClick && !isRelistening)
+        if (type == EduUtils.Events.MouseEventType.DOWN && canClick && !isRelistening)
         {
             isRelistening = true;
             StartCoroutine(Sing());
@@ -87,7 +87,7 @@ public class AnimalMusicians : CaietMainGameScript
     {
         // Animals already clicked wrongly in this attempt are ignored until the next good click
         // clears the list.
-        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN && canClick && !clickedAnimals.Contains(target))
+        if (type == EduUtils.Events.MouseEventType.DOWN && canClick && !clickedAnimals.Contains(target))
         {
             int animalIndex = System.Array.IndexOf(animals, target);
             if(animalIndex == song[currentSoundIndex])

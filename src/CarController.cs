@@ -2,6 +2,7 @@ using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
 using UnityEngine;
+using EduUtils;
 
 public class CarController : MonoBehaviour {
 	public CollectBalls mainScript;

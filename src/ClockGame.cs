@@ -55,7 +55,7 @@ public class ClockGame : CaietMainGameScript {
 	}
 	
 	void doCheckClick(GameObject target,MouseEventType type){
-		if(type==MouseEventType.MOUSE_DOWN && canClick){
+		if(type==MouseEventType.DOWN && canClick){
 			stopWatch.Reset();
 			doCheck();
 		}
@@ -64,7 +64,7 @@ public class ClockGame : CaietMainGameScript {
 	void doClockClick(Clock target,MouseEventType type){
 		// Only visible clocks that are not moving take clicks; each click moves one hour and 11
 		// wraps to 0.
-		if(type==MouseEventType.MOUSE_DOWN && target.currentAlpha==1 && target.canChange && canClick)
+		if(type==MouseEventType.DOWN && target.currentAlpha==1 && target.canChange && canClick)
 			target.setTime(target.currentHour+1);
 	}
 	

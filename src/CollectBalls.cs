@@ -116,7 +116,7 @@ public class CollectBalls : CaietMainGameScript
 
     private void RelistenAudio(GameObject target, EduUtils.Events.MouseEventType type)
     {
-        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN && canClick)
+        if (type == EduUtils.Events.MouseEventType.DOWN && canClick)
         {
             if (isFirstPart)
             {

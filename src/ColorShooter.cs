@@ -6,6 +6,7 @@ using EduUtils.Sound;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Common;
+using EduUtils;
 
 /// <summary>
 /// Each round announces a colour, shoots shootPerLevel bubbles and waits until none are left in

@@ -228,7 +228,7 @@ public class Crush : CaietMainGameScript
 	private void cellClick (GameObject target, MouseEventType type)
 	{
 		// if the game is enabled (not in falling animation or gameover.. etc) and mouse is down
-		if (type == MouseEventType.MouseDown && game_enabled == true) {
+		if (type == MouseEventType.DOWN && game_enabled == true) {
 			// get the parent candy element
 			CrushCandyElement element = target.GetComponentInChildren<CrushCandyElement> ();
 

@@ -3,6 +3,7 @@ using System.Collections;
 using EduUtils.Common;
 using EduUtils.Events;
 using DG.Tweening;
+using EduUtils;
 
 /// <summary>
 /// Rebuilds the skeleton for the current level: the child picks a loose bone, then taps the slot on
@@ -73,7 +74,7 @@ public class DinoAssembler : CaietMainGameScript
 	
 	private void skeletonBoneSelected (GameObject target, MouseEventType type)
 	{
-		if(type == MouseEventType.MouseDown && this.canClick)
+		if(type == MouseEventType.DOWN && this.canClick)
 		{
 			// Matching is by GameObject name only, so a loose bone and its skeleton slot must
 			// share a name.
@@ -144,7 +145,7 @@ public class DinoAssembler : CaietMainGameScript
 	private void assemblerSelected (GameObject target, MouseEventType type)
 	{
 		// Bones at zero scale are already placed and cannot be selected.
-		if(type == MouseEventType.MouseDown && this.canClick && target.transform.localScale != Vector3.zero)
+		if(type == MouseEventType.DOWN && this.canClick && target.transform.localScale != Vector3.zero)
 		{
 			//reset scale for all holders.
 			foreach(Transform child in this.currentAssemblerHolder.transform)

@@ -7,6 +7,7 @@ using EduUtils.GameUtil;
 using EduUtils.Visual;
 using DG.Tweening;
 using EduUtils.Sound;
+using EduUtils;
 
 /// <summary>
 /// Dig game: dots mark a grid coordinate, the child digs cells until the asked bone is found, and
@@ -109,7 +110,7 @@ public class DinoGameMain : MonoBehaviour
 	/// <param name="type">Mouse event type.</param>
 	private void cellClick(DinoCell target, MouseEventType type)
 	{
-		if (type == MouseEventType.MouseDown && this.canClick && !target.played) {
+		if (type == MouseEventType.DOWN && this.canClick && !target.played) {
 			Debug.Log ("create pickaxe");
 			this.sManager.Play(this.clickFXClip);
 			DOTweenCleaner pickAxe = GameObject.Instantiate(this.pickAxePrefab) as DOTweenCleaner;

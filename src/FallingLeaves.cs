@@ -8,6 +8,7 @@ using EduUtils.GameUtil;
 using EduUtils.Visual;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using EduUtils;
 
 /// <summary>
 /// Catch-the-leaves game: leaves drop one at a time every 3 seconds; catching maxLeavesToFall ends

@@ -48,7 +48,7 @@ public class FallingSnowflakes : CaietMainGameScript {
 	}
 	
 	private void SnowflakeClick(GameObject target, MouseEventType type) {
-		if(type == MouseEventType.MouseDown) {
+		if(type == MouseEventType.DOWN) {
 			// A snowflake that was a bad click stays blocked until the next wave.
 			if(canClick == true && snowlakesClicked.Contains(target) == false) {	
 				bool foundPair = false;

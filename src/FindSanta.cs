@@ -61,7 +61,7 @@ public class FindSanta : CaietMainGameScript {
 	}
 	
 	private void DoCheck(GameObject target, MouseEventType type) {
-		if(type == MouseEventType.MouseDown) {
+		if(type == MouseEventType.DOWN) {
 			if(canClick == true) {
 				// Stops the repeating distance hints for this round.
 				CancelInvoke();

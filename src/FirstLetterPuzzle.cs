@@ -103,7 +103,7 @@ public class FirstLetterPuzzle : CaietMainGameScript
 
     void ImageClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MOUSE_RELEASE && canClick)
+        if (type == MouseEventType.UP && canClick)
         {
             ImageController ic = target.GetComponent<ImageController>();
             if (!ic.canMove) { return; }
@@ -219,7 +219,7 @@ public class FirstLetterPuzzle : CaietMainGameScript
                 if (currentLevel >= levels.Length)
                 {
                     Debug.Log("END GAME GOOD");
-                    die(true);
+                    die(1);
                 }
                 else
                 {

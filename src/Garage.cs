@@ -58,7 +58,7 @@ public class Garage : CaietMainGameScript
     private void Garage_MouseEvent(ObjectSequence target, MouseEventType type)
     {
 
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             if (target.CurrentChildIndex == goodIndex)
             {

@@ -68,7 +68,7 @@ public class LyingPinochio : CaietMainGameScript {
 
 	void GoodButtonClicked(GameObject target, MouseEventType type){
 
-		if (type == MouseEventType.MouseDown && canClick) {
+		if (type == MouseEventType.DOWN && canClick) {
 
             // Images with index above 6 count as true and those at 6 or below as false; the
             // picture order in the sequence must keep this split.
@@ -89,7 +89,7 @@ public class LyingPinochio : CaietMainGameScript {
     void BadButtonClicked(GameObject target, MouseEventType type)
     {
 
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
 
             if (currentImageIndex <= 6)

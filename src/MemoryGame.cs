@@ -90,7 +90,7 @@ public class MemoryGame : CaietMainGameScript {
 
 	private void CardBackClicked(GameObject target, MouseEventType type)
 	{
-		if (type == MouseEventType.MouseDown && this.canClick) {
+		if (type == MouseEventType.DOWN && this.canClick) {
 			int index = System.Array.IndexOf (cardBacks [currentLvl].elements, target);
 			// A third click is ignored while two cards are open, because canClick is already false
 			// after the second click.

@@ -115,7 +115,7 @@ public class PuzzleGame : CaietMainGameScript
         
         // Clicking the selected piece again toggles it off; clicking another moves the single
         // selection.
-        if (type == MouseEventType.MouseDown && canClick == true)
+        if (type == MouseEventType.DOWN && canClick == true)
         {
             if (target == selectedSetPiece)
             {
@@ -196,7 +196,7 @@ public class PuzzleGame : CaietMainGameScript
 
     void mainPuzzleClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && selectedSetPiece != null)
+        if (type == MouseEventType.DOWN && selectedSetPiece != null)
         {
             // A match is decided by equal names between the piece and the slot.
             if (selectedSetPiece.name == target.name)

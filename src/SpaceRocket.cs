@@ -74,7 +74,7 @@ public class SpaceRocket : CaietMainGameScript
 
     void PlanetClicked(GameObject target, MouseEventType type){
        
-        if(type == MouseEventType.MouseDown && canClick ){
+        if(type == MouseEventType.DOWN && canClick ){
 
             if (target == currentPlanet) return;
 

@@ -102,7 +102,7 @@ public class TheFourSeasons : CaietMainGameScript
     {
         // Only releases count. A button already clicked wrongly this round is ignored, so the bad
         // sound and effects play once per button.
-        if (type == MouseEventType.MOUSE_RELEASE && canClick && clickedForms.Contains(target) == false)
+        if (type == MouseEventType.UP && canClick && clickedForms.Contains(target) == false)
         {
             string parentName = target.transform.parent.name;
             Debug.Log("targetParentName: " + parentName);
@@ -161,7 +161,7 @@ public class TheFourSeasons : CaietMainGameScript
                     else
                     {
                         Debug.Log("END GAME GOOD");
-                        die(true);
+                        die(1);
                     }
 
                 }

@@ -5,6 +5,7 @@ using DG.Tweening;
 using EduUtils.Common;
 using EduUtils.Events;
 using EduUtils.Sound;
+using EduUtils;
 
 public class TowerBuilder : CaietMainGameScript
 {
