@@ -2,6 +2,7 @@ using EduUtils.GameUtil;
 using DG.Tweening;
 using UnityEngine;
 using EduUtils.Visual;
+using EduUtils.Events;
 
 public class BrarilinCrushElement : CrushCandyElement
 {
