@@ -114,14 +114,15 @@ public class ColorShooter : CaietMainGameScript
 		ArrayUtils.randomizeList (ref bubbles);
 
 		Randomizer targetRandom = new Randomizer (1, targets.Length, true);
-		for (int i = 0; i < bubbles.Count; i++) {
+		List<GameObject> shots = new List<GameObject> (bubbles);
+		for (int i = 0; i < shots.Count; i++) {
 			int targetIndex = targetRandom.getRandom (false) - 1;
 			bool good = false;
-			// Rerolls the target until its x lies at least 1.21 from every earlier listed bubble's
+			// Rerolls the target until its x lies at least 1.21 from every launched bubble's
 			// target. Targets at x=0 and x=1 conflict. Too few spaced targets keeps this looping.
 			while (!good) {
 				good = true;
-				for (int a = 0; a < i; a++) {
+				for (int a = 0; a < bubbles.Count; a++) {
 					if (bubbles [a].GetComponent <ColorProjectile> ().shootTarget != null) {
 						if (Mathf.Abs (targets [targetIndex].position.x - bubbles [a].GetComponent<ColorProjectile> ().shootTarget.position.x) < 1.21f) {
 							good = false;
@@ -135,18 +136,18 @@ public class ColorShooter : CaietMainGameScript
 
 			cannon.transform.DORotate (cannon.transform.GetLookRotaion2D(targets [targetIndex]), cannonRotationSpeed).SetEase (Ease.Linear);
 			// Detached so the bubble no longer follows the cannon's rotation.
-			bubbles [i].transform.parent = null;
+			shots [i].transform.parent = null;
 
 			// Handlers are attached before launch, so clicks and falls during flight are counted.
-			bubbles [i].GetComponent <ColorProjectile> ().FallDone += bubbleFallDone;
-			bubbles [i].GetOrAddComponent <EduUtils.Events.SequenceMouseEvent> ().MouseEvent += bubbleClick;
+			shots [i].GetComponent <ColorProjectile> ().FallDone += bubbleFallDone;
+			shots [i].GetOrAddComponent <EduUtils.Events.SequenceMouseEvent> ().MouseEvent += bubbleClick;
 			
 			yield return new WaitForSeconds (cannonRotationSpeed);
 			float shootDuration = 0;
 			// Any exception while launching ends the game with state 1.
 			try
 			{
-				shootDuration=bubbles[i].GetComponent<ColorProjectile>().shootAndFall(targets[targetIndex]);
+				shootDuration=shots[i].GetComponent<ColorProjectile>().shootAndFall(targets[targetIndex]);
 			}
 			catch(System.Exception)
 			{
