@@ -73,8 +73,8 @@ public class MemoryGame : CaietMainGameScript {
 			jobs.Add(this.rndJobs.randomRule.getLastBlock()-1);
 			cardFrontJobs [currentLvl].elements [this.rndJobObjects.randomRule.getLastBlock()-1].SetActive (true);
 		}
-		// Lets a job repeat in the draw, so two object cards may point at the same job.
-		Randomizer rnd = new Randomizer (1, jobs.Count, false);
+		// Draws each job once, so every job card has exactly one object card to match.
+		Randomizer rnd = new Randomizer (1, jobs.Count, true);
 		for (int i = 0; i < cardFrontJobObjects [currentLvl].Length; i++) 
 		{
 			// Skips slots that already hold a job card, so every slot shows either a job or an
