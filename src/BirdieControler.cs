@@ -46,7 +46,7 @@ public class BirdieControler : Vehicle
         else
         {
             pSystem.gameObject.SetActive(true);
-            DOTween.Pause("PLANE_BODY");
+            DOTween.Play("PLANE_BODY");
             body.isKinematic = false;
         }
 
