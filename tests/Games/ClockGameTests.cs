@@ -1,0 +1,42 @@
+using UnityEngine;
+using Xunit;
+
+public class ClockGameTests
+{
+	// The hour a clock shows, read from its hour hand (0 at twelve, 30 degrees an hour clockwise).
+	static int Hour (string clock)
+	{
+		float z = Session.Find (clock + "/HourHand").transform.eulerAngles.z;
+		return Mathf.RoundToInt ((360f - z) / 30f) % 12;
+	}
+
+	[Fact]
+	public void FourQuestionsEndTheGame ()
+	{
+		Session s = new Session ();
+		s.Load ("ClockGame");
+		float[] handTrips = { 6.2f, 8.2f, 10.2f, 10.2f };
+		for (int round = 0; round < 4; round++) {
+			s.Wait (handTrips [round]);
+			int[] clicks = new int[3];
+			for (int i = 0; i < 3; i++)
+				if (Session.Find ("Hand/Clock" + (i + 1)).GetComponent<SpriteRenderer> ().color.a > 0f)
+					clicks [i] = Mathf.Min (5, (Hour ("Hand/Clock" + (i + 1)) - Hour ("Shelf/Clock" + (i + 1)) + 12) % 12);
+			for (int k = 0; k < 5; k++) {
+				for (int i = 0; i < 3; i++)
+					if (clicks [i] > k)
+						s.Click ("Shelf/Clock" + (i + 1));
+				if (clicks [0] > k || clicks [1] > k || clicks [2] > k)
+					s.Wait (1.6f);
+			}
+			s.Click ("CheckButton");
+			if (round == 0)
+				Assert.Contains ("[sound] good", s.Text);
+		}
+		s.Wait (1f);
+		Assert.Contains ("[sound] bad", s.Text);
+		Assert.Contains ("[analytics] gameOver {game=ClockGame, state=1}", s.Text);
+		Assert.Contains ("[scene] GameEndScreen", s.Text);
+		Assert.DoesNotContain ("[exception]", s.Text);
+	}
+}
