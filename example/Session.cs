@@ -74,7 +74,8 @@ public class Session
 
 	public void Down (string path)
 	{
-		Move (path);
+		if (path != null)
+			Move (path);
 		UnityHost.SetMouseButton (0, true);
 		UnityHost.Frame ();
 	}
