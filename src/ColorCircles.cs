@@ -137,7 +137,7 @@ public class ColorCircles : CaietMainGameScript
                 // Cleanup runs after success and failure alike, snapping the ring back to where it
                 // was picked up.
                 circles[circleClicked].elements[firstSelectedCircleIndex].transform.DOKill(true);
-                target.GetComponent<Collider2D>().enabled = false;
+                circles[circleClicked].elements[0].GetComponent<Collider2D>().enabled = true;
                 circleToMove = null;
                 circles[circleClicked].elements[firstSelectedCircleIndex].transform.position = startPosition;
                 circles[circleClicked].elements[firstSelectedCircleIndex].transform.eulerAngles = Vector3.zero;
