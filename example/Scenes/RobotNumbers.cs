@@ -34,7 +34,10 @@ public static class RobotNumbersScene
 			GameObject bulb = game.lightBulbs [i] = Kit.Button ("Bulb (" + i + ")", grid, i % 4, -(i / 4), 0.9f, 0.9f);
 			Kit.Sprite ("Unlit", bulb, 0f, 0f, 0.9f, 0.9f);
 			Kit.Sprite ("White", bulb, 0f, 0f, 0.9f, 0.9f).SetActive (false);
-			Kit.Sequence ("Colors", bulb.gameObject, 0f, 0f, 0.9f, 0.9f, "Red", "Orange", "Yellow", "Green", "Blue").gameObject.SetActive (false);
+			GameObject colors = Kit.Obj ("Colors", bulb);
+			foreach (string color in new string[] { "Red", "Orange", "Yellow", "Green", "Blue" })
+				Kit.Sprite (color, colors, 0f, 0f, 0.9f, 0.9f);
+			colors.SetActive (false);
 		}
 		GameObject dots = Kit.Obj ("RobotDot", null, -1.5f, 3f);
 		for (int d = 0; d < Digits.Length; d++) {
