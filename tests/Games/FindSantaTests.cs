@@ -19,7 +19,7 @@ public class FindSantaTests
 			first = santas.CurrentChildIndex;
 			// Hold the pointer at the screen's edge toward the figure until the camera shows it.
 			float x = santas.CurrentChild.transform.position.x;
-			while (Mathf.Abs (cam.position.x - x) > 6f) {
+			for (int t = 0; t < 30 && Mathf.Abs (cam.position.x - x) > 6f; t++) {
 				s.Move (new Vector3 (cam.position.x + Mathf.Sign (x - cam.position.x) * 8.5f, 0f, 0f));
 				s.Wait (1f);
 			}
