@@ -94,8 +94,8 @@ public static class Kit
 	}
 
 	/// <summary>
-	/// What every game scene holds: the main camera with EDUCam, the close button, and the game's
-	/// script on an object named SCRIPT.
+	/// What every game scene holds: the main camera with EDUCam, the close button on its screen,
+	/// and the game's script on an object named SCRIPT.
 	/// </summary>
 	public static T Game<T> () where T : Component
 	{
@@ -104,8 +104,8 @@ public static class Kit
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera> ();
 		cam.AddComponent<EduUtils.Common.EDUCam> ();
-		GameObject close = Button ("CloseButton", null, 8.2f, 4.4f, 0.8f, 0.8f);
-		close.transform.position = new Vector3 (8.2f, 4.4f, -1f);
+		GameObject close = Button ("CloseButton", cam, 8.2f, 4.4f, 0.8f, 0.8f);
+		close.transform.localPosition = new Vector3 (8.2f, 4.4f, 9f);
 		close.AddComponent<CaietGameCloseButton> ();
 		return Obj ("SCRIPT").AddComponent<T> ();
 	}

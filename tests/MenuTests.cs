@@ -67,7 +67,7 @@ public class MenuTests
 		Session s = new Session ();
 		s.Load ("interface_book3");
 		s.Load ("MemoryGame");
-		s.Click ("CloseButton");
+		s.Click ("MainCamera/CloseButton");
 		Assert.EndsWith ("[scene] interface_book3", s.Text);
 		s.Load ("GameEndScreen");
 		Assert.Contains ("[sound] bravo", s.Text);

@@ -53,7 +53,7 @@ public static class CollectBallsScene
 		game.countDownNumber = Kit.Sequence ("CountDown", null, 0f, 3.5f, 1.5f, 1.5f, "three", "two", "one").gameObject;
 		game.countDownNumber.SetActive (false);
 		game.reListenButton = Kit.Button ("ReListen", null, -8.2f, 4.4f, 0.8f, 0.8f);
-		foreach (GameObject onScreen in new GameObject[] { game.coach, game.arrow, game.countDownNumber, game.reListenButton, GameObject.Find ("CloseButton") })
+		foreach (GameObject onScreen in new GameObject[] { game.coach, game.arrow, game.countDownNumber, game.reListenButton })
 			onScreen.transform.SetParent (cam.transform);
 		game.goodEffectPrefab = Kit.Prefab (Kit.Obj ("GoodEffect").AddComponent<ParticleSystemCleaner> ());
 		game.goodEffectPrefab.gameObject.AddComponent<ParticleSystem> ().duration = 1f;

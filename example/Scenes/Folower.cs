@@ -19,7 +19,6 @@ public static class FolowerScene
 		game.camMover = cam.AddComponent<Mover> ();
 		game.camMover.speed = 0.05f;
 		game.camMover.endX = 40f;
-		GameObject.Find ("CloseButton").transform.SetParent (cam.transform);
 		game.transform.SetParent (cam.transform);
 		game.transform.localPosition = new Vector3 (-3f, 0f, 10f);
 		game.gameObject.AddComponent<SpriteRenderer> ().sprite = new Sprite ("Character", Vector2.one);
