@@ -25,7 +25,6 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool mute;
 
 		// Run state, not copied by Instantiate: a clone starts silent.
 		[NonSerialized] bool playing;
@@ -76,11 +75,6 @@ namespace UnityEngine
 		{
 			if (playing)
 				paused = true;
-		}
-
-		public void UnPause()
-		{
-			paused = false;
 		}
 
 		public void PlayOneShot(AudioClip clip)

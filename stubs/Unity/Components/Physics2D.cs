@@ -40,7 +40,6 @@ namespace UnityEngine
 		public Collider2D otherCollider { get; internal set; }
 
 		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public Rigidbody2D otherRigidbody { get { return otherCollider != null ? otherCollider.attachedRigidbody : null; } }
 
 		public Transform transform
 		{

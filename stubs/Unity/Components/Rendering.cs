@@ -86,8 +86,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
-		public bool flipY;
 
 		/// <summary>The sprite's size times the scale, centred on the position.</summary>
 		public override Bounds bounds
@@ -146,9 +144,5 @@ namespace UnityEngine
 			positions[index] = position;
 		}
 
-		public Vector3 GetPosition(int index)
-		{
-			return positions[index];
-		}
 	}
 }

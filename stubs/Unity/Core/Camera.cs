@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public int width;
 		public int height;
-		public int refreshRate;
 	}
 
 	public class Camera : Behaviour
@@ -32,10 +31,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// Screen pixels (z = distance along the view) -> world point.
 		public Vector3 ScreenToWorldPoint(Vector3 position)

@@ -29,11 +29,6 @@ namespace UnityEngine
 			Write(Text(message));
 		}
 
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(string.Format(CultureInfo.InvariantCulture, format, args));
-		}
-
 		public static void LogWarning(object message)
 		{
 			Write("[warning] " + Text(message));

@@ -50,11 +50,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public int GetInstanceID()
-		{
-			return (int)engineSerial;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";

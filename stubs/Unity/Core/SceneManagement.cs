@@ -4,9 +4,7 @@ namespace UnityEngine
 	// An asynchronous load (named by src's loading screen interface); loads here are never async.
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
 		public float progress { get { return 1f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }
 

@@ -21,16 +21,6 @@ namespace UnityEngine
 			get { return inFixedStep ? fixedDeltaTime : frameDelta; }
 		}
 
-		public static float fixedTime
-		{
-			get { return (float)fixedTimeD; }
-		}
-
-		public static float unscaledTime
-		{
-			get { return (float)unscaledTimeD; }
-		}
-
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float unscaledDeltaTime { get; internal set; } = 1f / 60f;

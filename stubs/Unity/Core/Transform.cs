@@ -114,18 +114,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public int GetSiblingIndex()
-		{
-			if (parentTransform != null) return parentTransform.children.IndexOf(this);
-			int i = 0;
-			foreach (GameObject go in UnityHost.RootObjects)
-			{
-				if (ReferenceEquals(go, gameObject)) return i;
-				i++;
-			}
-			return 0;
-		}
-
 		public void SetSiblingIndex(int index)
 		{
 			if (parentTransform == null) return;
@@ -134,11 +122,6 @@ namespace UnityEngine
 			if (index < 0) index = 0;
 			if (index > list.Count) index = list.Count;
 			list.Insert(index, this);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
 		}
 
 		// Enumerates the children (a copy taken when the loop starts).
