@@ -3,13 +3,11 @@ namespace EduUtils
 	namespace GameUtil
 	{
 		/// <summary>
-		/// A range of numbers from min to max, set in the scene.
+		/// A range of numbers set in the scene; RecyclerGame holds its correctRanges, which it never reads.
 		/// </summary>
 		[System.Serializable]
 		public class NumberRange
 		{
-			public float min;
-			public float max;
 		}
 	}
 }

@@ -191,11 +191,5 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.objects.ToArray())
-				if (go.tag == tag && Engine.Findable(go)) return go;
-			return null;
-		}
 	}
 }
