@@ -81,8 +81,7 @@ public class BrarilinCrushElement : CrushCandyElement
          Vector3[] checkPoints7 = new Vector3[] { new Vector3(-0.7458082f, -4.819166f, 0f), new Vector3(-4.991108f, -5.028747f, 0f), new Vector3(-7.89f, -3.87f, 0f) };
          Vector3[] checkPoints8 = new Vector3[] { new Vector3(-0.7458082f, -4.819166f, 0f), new Vector3(-4.991108f, -5.028747f, 0f), new Vector3(-7.89f, -3.87f, 0f) };
 
-         // Indexed with type - 4, so valid tool types run 5 to 11 against these eight paths, whose
-         // points are all identical.
+         // One path for each of the eight tool types, 5 to 12; their points are all identical.
          Vector3[][] all = new Vector3[][] { checkPoints1, checkPoints2, checkPoints3, checkPoints4, checkPoints5, checkPoints6, checkPoints7, checkPoints8 };
 
 
@@ -91,7 +90,7 @@ public class BrarilinCrushElement : CrushCandyElement
          transform.DOMove(new Vector3(0, -3.65f), 0.7f);
          // The path, the move and the two-second shrink run at the same time; the path completing
          // triggers the hearts effect and removal.
-         transform.DOPath(all[type - 4], 2f, PathType.CatmullRom, PathMode.TopDown2D).OnComplete(doneMove);
+         transform.DOPath(all[type - 5], 2f, PathType.CatmullRom, PathMode.TopDown2D).OnComplete(doneMove);
          transform.DOScale(Vector3.zero, 2).SetEase(Ease.Linear);
          return true;
       }
