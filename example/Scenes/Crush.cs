@@ -9,7 +9,7 @@ using EduUtils.Visual;
 public static class CrushScene
 {
 	public const int Rows = 7, Cols = 11;
-	static readonly Color[] colors = { Color.red, Color.blue, Color.yellow, Color.green, Color.magenta };
+	static readonly Color[] colors = { Color.red, Color.blue, Color.yellow, Color.green, Color.black };
 
 	[Scene ("Crush")]
 	static void Build ()
