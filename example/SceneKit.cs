@@ -68,6 +68,14 @@ public static class Kit
 		return component;
 	}
 
+	/// <summary>An effect prefab: a particle system alive for duration, removed when it ends.</summary>
+	public static EduUtils.Visual.ParticleSystemCleaner Effect (string name, float duration = 1f)
+	{
+		GameObject go = Obj (name);
+		go.AddComponent<ParticleSystem> ().duration = duration;
+		return Prefab (go.AddComponent<EduUtils.Visual.ParticleSystemCleaner> ());
+	}
+
 	/// <summary>An object holding one blank picture child per name, the first one shown.</summary>
 	public static EduUtils.Visual.ObjectSequence Sequence (string name, GameObject parent, float x, float y, float w, float h, params string[] pictures)
 	{

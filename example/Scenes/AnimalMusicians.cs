@@ -22,8 +22,6 @@ public static class AnimalMusiciansScene
 		game.goodFxSound = Kit.Clip ("good");
 		game.badFxSound = Kit.Clip ("bad");
 		game.reListenButton = Kit.Button ("RelistenButton", null, -8f, 4.2f, 1f, 1f);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

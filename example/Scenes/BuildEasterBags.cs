@@ -53,8 +53,6 @@ public static class BuildEasterBagsScene
 			game.spawnPoints [i] = Kit.Obj ("Spawn" + (i + 1), null, -4.5f + i * 3f, -3f).transform;
 		game.correctPrefab = Kit.Prefab (Kit.Sprite ("Correct", null, 0f, 0f, 0.8f, 0.8f));
 		game.incorrectPrefab = Kit.Prefab (Kit.Sprite ("Incorrect", null, 0f, 0f, 0.8f, 0.8f));
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

@@ -39,8 +39,6 @@ public static class ClockGameScene
 			stopWatch.colorIndicators [i] = Kit.Sprite ("Indicator" + (i + 1), watch, -0.6f + i * 0.3f, -1f, 0.25f, 0.25f).GetComponent<SpriteRenderer> ();
 		game.stopWatch = stopWatch;
 		game.checkBtn = Kit.Button ("CheckButton", null, 7f, -4f, 1.5f, 1f);
-		GameObject effect = Kit.Prefab (Kit.Obj ("GoodEffect"));
-		effect.AddComponent<ParticleSystem> ().duration = 1.5f;
-		game.goodEffectPrefab = effect.AddComponent<ParticleSystemCleaner> ();
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect", 1.5f);
 	}
 }

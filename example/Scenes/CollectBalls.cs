@@ -55,7 +55,6 @@ public static class CollectBallsScene
 		game.reListenButton = Kit.Button ("ReListen", null, -8.2f, 4.4f, 0.8f, 0.8f);
 		foreach (GameObject onScreen in new GameObject[] { game.coach, game.arrow, game.countDownNumber, game.reListenButton })
 			onScreen.transform.SetParent (cam.transform);
-		game.goodEffectPrefab = Kit.Prefab (Kit.Obj ("GoodEffect").AddComponent<ParticleSystemCleaner> ());
-		game.goodEffectPrefab.gameObject.AddComponent<ParticleSystem> ().duration = 1f;
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

@@ -16,9 +16,7 @@ public static class ColorCirclesScene
 		game.bgSound = Kit.Clip ("bg", 30f);
 		game.goodFxSound = Kit.Clip ("good");
 		game.clickFxSound = Kit.Clip ("click", 0.3f);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 		game.spritesDefaultMaterial = new Material (Shader.Find ("Sprites/Default"));
 		Vector2[] places = { new Vector2 (0f, 0f), new Vector2 (-5f, 2.3f), new Vector2 (5f, 2.3f), new Vector2 (5f, -2.7f), new Vector2 (-5f, -2.7f) };
 		game.circles = new MultiDimensionalGameObjectArray[places.Length];

@@ -17,9 +17,7 @@ public static class ConnectFormsScene
 		game.goodFxSound = Kit.Clip ("good");
 		game.badFxSound = Kit.Clip ("bad");
 		game.connectFxSound = Kit.Clip ("connect", 0.3f);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 
 		game.bgs = new GameObject[4];
 		for (int i = 0; i < 4; i++) {

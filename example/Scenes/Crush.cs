@@ -24,7 +24,7 @@ public static class CrushScene
 		crush.normalCell = crush.grid [0] [0].GetComponent<SpriteRenderer> ().sprite;
 		crush.highlightCell = new Sprite ("highlightCell", Vector2.one);
 
-		ParticleSystemCleaner hearts = Effect ("Hearts");
+		ParticleSystemCleaner hearts = Kit.Effect ("Hearts");
 		BrarilinCandyGenerator generator = Kit.Obj ("Generator").AddComponent<BrarilinCandyGenerator> ();
 		generator.candiePrefabs = new CrushCandyElement[colors.Length];
 		for (int i = 0; i < colors.Length; i++)
@@ -46,7 +46,7 @@ public static class CrushScene
 		crush.chestAnimator = open.AddComponent<Animator> ();
 		crush.chestAnimator.AddEvent (1.5f, "ChestAnimDone");
 		ChestAnimController anim = open.AddComponent<ChestAnimController> ();
-		anim.goodEffectPrefab = Effect ("Stars");
+		anim.goodEffectPrefab = Kit.Effect ("Stars");
 		anim.chest = chest.transform;
 		anim.mainScript = crush;
 		open.SetActive (false);
@@ -85,12 +85,5 @@ public static class CrushScene
 		piece.explosionEvent = piece.explosionObject.AddComponent<ExplosionEvent> ();
 		piece.explosionObject.SetActive (false);
 		return Kit.Prefab<CrushCandyElement> (piece);
-	}
-
-	static ParticleSystemCleaner Effect (string name)
-	{
-		GameObject go = Kit.Obj (name);
-		go.AddComponent<ParticleSystem> ();
-		return Kit.Prefab (go.AddComponent<ParticleSystemCleaner> ());
 	}
 }

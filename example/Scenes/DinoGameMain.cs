@@ -20,8 +20,7 @@ public static class DinoGameMainScene
 		game.goodFxSound = Kit.Clip ("dino_good", 0.5f);
 		game.clickFxSound = Kit.Clip ("dino_dig", 0.3f);
 		game.boneFxSound = Kit.Clip ("dino_bone", 0.5f);
-		game.goodEffectPrefab = Kit.Prefab (Kit.Obj ("GoodEffect").AddComponent<ParticleSystemCleaner> ());
-		game.goodEffectPrefab.gameObject.AddComponent<ParticleSystem> ().duration = 0.5f;
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect", 0.5f);
 		game.pickAxePrefab = Kit.Prefab (Kit.Sprite ("PickAxe", null, 0f, 0f, 1f, 1f).AddComponent<DOTweenCleaner> ());
 		game.crackPrefab = Kit.Prefab (Kit.Sprite ("Crack", null, 0f, 0f, 1.7f, 1.7f));
 

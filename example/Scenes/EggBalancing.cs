@@ -11,9 +11,7 @@ public static class EggBalancingScene
 		game.bgSound = Kit.Clip ("eggMusic", 30f);
 		game.goodFxSound = Kit.Clip ("good");
 		game.badFxSound = Kit.Clip ("bad");
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 
 		game.bg = Kit.Button ("Background", null, 0f, 0f, 18f, 10f);
 		game.redLine = Kit.Sprite ("RedLine", null, 0f, 4.6f, 8f, 0.05f);

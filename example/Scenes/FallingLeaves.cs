@@ -22,8 +22,6 @@ public static class FallingLeavesScene
 			Kit.Box (leaf.gameObject, 0.8f, 0.8f, true);
 			game.leaves.Add (leaf.gameObject);
 		}
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ().duration = 1f;
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

@@ -16,8 +16,6 @@ public static class FallingSnowflakesScene
 		flake.AddComponent<Animator> ();
 		Kit.Box (flake, 2f, 2f);
 		game.snowflakePrefab = snowflake;
-		GameObject effect = Kit.Prefab (Kit.Obj ("GoodEffect"));
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = effect.AddComponent<ParticleSystemCleaner> ();
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

@@ -27,8 +27,6 @@ public static class FindSantaScene
 		game.distanceFxSounds = Kit.Clips ("distance", 6, 2f);
 		game.bgSound = Kit.Clip ("background", 30f);
 		game.goodFxSound = Kit.Clip ("good");
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

@@ -47,9 +47,7 @@ public static class FirstLetterPuzzleScene
 		game.goodFxSound = Kit.Clip ("good");
 		game.badFxSound = Kit.Clip ("bad");
 		game.moveFxSound = Kit.Clip ("move", 0.3f);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 		game.levels = new GameObject[Levels.Length];
 		game.replayButtons = new GameObject[Levels.Length];
 		game.borderSprites = new Sprite[Levels.Length];

@@ -19,9 +19,7 @@ public static class ItemsInBagScene
 		game.goodFxSound = Kit.Clip ("good", 2f);
 		game.clickFxSound = Kit.Clip ("click", 0.3f);
 		game.goodPlaceFxSound = Kit.Clip ("place", 0.5f);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 		game.items = new ObjectSequence[Things.Length];
 		for (int i = 0; i < Things.Length; i++) {
 			GameObject item = Kit.Obj ("Item" + (i + 1), null, -7f + (i % 3) * 2.2f, 1.5f - (i / 3) * 2.5f);

@@ -55,8 +55,6 @@ public static class KidsPlaygroundScene
 		game.badFxSound = Kit.Clip ("bad");
 		game.startFxSound = Kit.Clip ("start");
 		game.reListenButton = Kit.Button ("RelistenButton", game.mainCamera.gameObject, -8f, 4.2f, 1f, 1f);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

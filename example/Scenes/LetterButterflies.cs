@@ -16,9 +16,7 @@ public static class LetterButterfliesScene
 		LetterButterflies game = Kit.Game<LetterButterflies> ();
 		game.bgSound = Kit.Clip ("butterflyMusic", 30f);
 		game.goodFxSound = Kit.Clip ("good");
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 
 		GameObject flowers = Kit.Obj ("Flowers");
 		game.images = new ObjectSequence[3];

@@ -26,8 +26,6 @@ public static class LyingPinochioScene
 		Kit.Names ("False", 7).CopyTo (pictures, 0);
 		Kit.Names ("True", 3).CopyTo (pictures, 7);
 		game.images = Kit.Sequence ("Images", null, 2f, 1f, 6f, 4f, pictures);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 }

@@ -19,8 +19,7 @@ public static class MatchSilabesScene
 		game.monkeyFxSound = Kit.Clip ("monkey");
 		game.clickFxSound = Kit.Clip ("click", 0.3f);
 		game.uniteFxSound = Kit.Clip ("unite");
-		game.goodEffectPrefab = Kit.Prefab (Kit.Obj ("GoodEffect").AddComponent<ParticleSystemCleaner> ());
-		game.goodEffectPrefab.gameObject.AddComponent<ParticleSystem> ();
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 		GameObject grid = Kit.Obj ("Grid");
 		game.grid = new MultiDimensionalGameObjectArray[3];
 		for (int r = 0; r < 3; r++) {

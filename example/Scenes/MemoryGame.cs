@@ -16,8 +16,7 @@ public static class MemoryGameScene
 		MemoryGame game = Kit.Game<MemoryGame> ();
 		game.bgSound = Kit.Clip ("memory_bg", 30f);
 		game.goodFxSound = Kit.Clip ("memory_good");
-		game.goodEffectPrefab = Kit.Prefab (Kit.Obj ("GoodEffect").AddComponent<ParticleSystemCleaner> ());
-		game.goodEffectPrefab.gameObject.AddComponent<ParticleSystem> ().duration = 0.5f;
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect", 0.5f);
 		game.lvls = new GameObject[3];
 		game.cardBacks = new MultiDimensionalGameObjectArray[3];
 		game.cardFronts = new MultiDimensionalGameObjectArray[3];

@@ -14,8 +14,7 @@ public static class PacmanPuzzleScene
 		game.bgSound = Kit.Clip ("pacmanBackground", 30f);
 		game.goodFxSound = Kit.Clip ("itemGood", 0.5f);
 		game.badFxSound = Kit.Clip ("itemBad", 0.5f);
-		game.goodEffectPrefab = Kit.Prefab (Kit.Obj ("GoodEffect").AddComponent<ParticleSystemCleaner> ());
-		game.goodEffectPrefab.gameObject.AddComponent<ParticleSystem> ().duration = 1f;
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 		foreach (Vector4 w in new Vector4[] { new Vector4 (0f, 4.2f, 16.4f, 0.4f), new Vector4 (0f, -4.2f, 16.4f, 0.4f),
 			new Vector4 (-8f, 0f, 0.4f, 8.8f), new Vector4 (8f, 0f, 0.4f, 8.8f) }) {
 			GameObject wall = Kit.Sprite ("Wall", null, w.x, w.y, w.z, w.w);

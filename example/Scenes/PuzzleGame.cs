@@ -25,8 +25,7 @@ public static class PuzzleGameScene
 		game.goodFxSound = Kit.Clip ("good");
 		game.clickFxSound = Kit.Clip ("click", 0.3f);
 		game.goodPieceFxSound = Kit.Clip ("goodPiece");
-		game.goodEffectPrefab = Kit.Prefab (Kit.Obj ("GoodEffect").AddComponent<ParticleSystemCleaner> ());
-		game.goodEffectPrefab.gameObject.AddComponent<ParticleSystem> ();
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 		game.puzzles = new GameObject[3];
 		GameObject start = Holder ("Start", 12f), finish = Holder ("Finish", 6f);
 		game.startPositionHolders = new GameObject[] { start, start, start };

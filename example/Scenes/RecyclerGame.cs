@@ -13,9 +13,7 @@ public static class RecyclerGameScene
 		game.bgSound = Kit.Clip ("recyclerMusic", 30f);
 		game.goodFxSound = Kit.Clip ("good");
 		game.badFxSound = Kit.Clip ("bad");
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 
 		int n = Kinds.Length;
 		game.conveyer = new GameObject[n];

@@ -23,9 +23,7 @@ public static class RobotNumbersScene
 		game.bgSound = Kit.Clip ("background", 30f);
 		game.goodFxSound = Kit.Clip ("good");
 		game.badFxSound = Kit.Clip ("bad");
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 		game.robotEye = Kit.Sequence ("RobotEye", null, -6f, 3f, 2f, 1f, "Happy", "Waiting");
 		game.robotNumber = Kit.Sequence ("RobotNumber", null, 6f, 0f, 3f, 5f, Kit.Names ("Number", Digits.Length));
 		GameObject grid = Kit.Obj ("Grid", null, -1.5f, 3f);

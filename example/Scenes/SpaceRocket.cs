@@ -18,8 +18,8 @@ public static class SpaceRocketScene
 		game.bgSound = Kit.Clip ("background", 30f);
 		game.goodFxSound = Kit.Clip ("good");
 		game.badFxSound = Kit.Clip ("bad");
-		game.goodEffectPrefab = Effect ("GoodEffect");
-		game.explosionEffectPrefab = Effect ("Explosion");
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
+		game.explosionEffectPrefab = Kit.Effect ("Explosion");
 		string[] letterPictures = new string[Letters.Length * 2];
 		for (int i = 0; i < letterPictures.Length; i++)
 			letterPictures [i] = Letters [i / 2] + (i % 2 + 1);
@@ -43,12 +43,5 @@ public static class SpaceRocketScene
 		game.rocketBurnEffect = Kit.Sprite ("BurnEffect", game.rocket, 0f, -0.8f, 0.5f, 0.5f);
 		game.rocketBurnEffect.SetActive (false);
 		GameObject.Find ("MainCamera").AddComponent<CameraController> ().rocketTransform = game.rocket.transform;
-	}
-
-	static ParticleSystemCleaner Effect (string name)
-	{
-		GameObject effect = Kit.Obj (name);
-		effect.AddComponent<ParticleSystem> ();
-		return Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
 	}
 }

@@ -37,9 +37,7 @@ public static class TheFourSeasonsScene
 		game.raindropPrefab = Drop ("Raindrop");
 		game.lightningPrefab = Drop ("Lightning");
 		game.snowflakePrefab = Drop ("Snowflake");
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ();
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect");
 	}
 
 	static GameObject Drop (string name)

@@ -20,9 +20,7 @@ public static class WhackAMoleScene
 		game.letterFxSounds = new AudioClip[Letters.Length * 3];
 		for (int i = 0; i < Letters.Length; i++)
 			Kit.Clips ("letter" + Letters [i], 3, 1.5f).CopyTo (game.letterFxSounds, i * 3);
-		GameObject effect = Kit.Obj ("GoodEffect");
-		effect.AddComponent<ParticleSystem> ().duration = 0.5f;
-		game.goodEffectPrefab = Kit.Prefab (effect.AddComponent<ParticleSystemCleaner> ());
+		game.goodEffectPrefab = Kit.Effect ("GoodEffect", 0.5f);
 
 		game.bg = Kit.Button ("Background", null, 0f, 0f, 17.8f, 10f);
 		game.bg.transform.position = new Vector3 (0f, 0f, -0.5f);

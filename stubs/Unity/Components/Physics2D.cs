@@ -16,15 +16,15 @@ namespace UnityEngine
 
 		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 
-		public Transform transform
+		public Transform transform { get { return TransformOf(collider); } }
+
+		/// <summary>The transform of the collider's rigidbody, else of the collider.</summary>
+		internal static Transform TransformOf(Collider2D collider)
 		{
-			get
-			{
-				Rigidbody2D body = rigidbody;
-				if (body != null)
-					return body.transform;
-				return collider != null ? collider.transform : null;
-			}
+			if (collider == null)
+				return null;
+			Rigidbody2D body = collider.attachedRigidbody;
+			return body != null ? body.transform : collider.transform;
 		}
 
 		public static implicit operator bool(RaycastHit2D hit)
@@ -41,16 +41,7 @@ namespace UnityEngine
 
 		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 
-		public Transform transform
-		{
-			get
-			{
-				Rigidbody2D body = rigidbody;
-				if (body != null)
-					return body.transform;
-				return collider != null ? collider.transform : null;
-			}
-		}
+		public Transform transform { get { return RaycastHit2D.TransformOf(collider); } }
 
 		public GameObject gameObject
 		{
