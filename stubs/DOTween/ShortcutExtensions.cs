@@ -20,26 +20,24 @@ namespace DG.Tweening
 
 		public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			float start = 0f;
-			return new Tweener(target, duration,
-				() => start = target.position.x,
-				t =>
-				{
-					Vector3 p = target.position;
-					p.x = Snap(Lerp(start, endValue, t), snapping);
-					target.position = p;
-				});
+			return DOMoveAxis(target, 0, endValue, duration, snapping);
 		}
 
 		public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
 		{
+			return DOMoveAxis(target, 1, endValue, duration, snapping);
+		}
+
+		// Moves one axis of the world position, leaving the others free.
+		static Tweener DOMoveAxis(Transform target, int axis, float endValue, float duration, bool snapping)
+		{
 			float start = 0f;
 			return new Tweener(target, duration,
-				() => start = target.position.y,
+				() => start = target.position[axis],
 				t =>
 				{
 					Vector3 p = target.position;
-					p.y = Snap(Lerp(start, endValue, t), snapping);
+					p[axis] = Snap(Lerp(start, endValue, t), snapping);
 					target.position = p;
 				});
 		}
