@@ -168,8 +168,6 @@ public class ClockGame : CaietMainGameScript {
 				stopWatch.time=80;
 				break;
 		}
-		// This fixed value replaces what the switch above picked.
-		stopWatch.time=10;
 		stopWatch.StartTimer();
 		canClick=true;
 	}

@@ -21,20 +21,21 @@ public class ClockGameTests
 			int[] clicks = new int[3];
 			for (int i = 0; i < 3; i++)
 				if (Session.Find ("Hand/Clock" + (i + 1)).GetComponent<SpriteRenderer> ().color.a > 0f)
-					clicks [i] = Mathf.Min (5, (Hour ("Hand/Clock" + (i + 1)) - Hour ("Shelf/Clock" + (i + 1)) + 12) % 12);
-			for (int k = 0; k < 5; k++) {
+					clicks [i] = (Hour ("Hand/Clock" + (i + 1)) - Hour ("Shelf/Clock" + (i + 1)) + 12) % 12;
+			for (int k = 0; k < 12; k++) {
 				for (int i = 0; i < 3; i++)
 					if (clicks [i] > k)
 						s.Click ("Shelf/Clock" + (i + 1));
 				if (clicks [0] > k || clicks [1] > k || clicks [2] > k)
 					s.Wait (1.6f);
 			}
+			int before = s.Log.Count;
 			s.Click ("CheckButton");
-			if (round == 0)
-				Assert.Contains ("[sound] good", s.Text);
+			string answer = string.Join ("\n", s.Log.GetRange (before, s.Log.Count - before));
+			Assert.Contains ("[sound] good", answer);
+			Assert.DoesNotContain ("[sound] bad", answer);
 		}
 		s.Wait (1f);
-		Assert.Contains ("[sound] bad", s.Text);
 		Assert.Contains ("[analytics] gameOver {game=ClockGame, state=1}", s.Text);
 		Assert.Contains ("[scene] GameEndScreen", s.Text);
 		Assert.DoesNotContain ("[exception]", s.Text);
