@@ -45,18 +45,15 @@ namespace DG.Tweening
 		// Moves by an amount, adding only its own change each frame so it combines with other moves.
 		public static Tweener DOBlendableMoveBy(this Transform target, Vector3 byValue, float duration, bool snapping = false)
 		{
-			Vector3 applied = Vector3.zero;
-			return new Tweener(target, duration,
-				() => applied = Vector3.zero,
-				t =>
-				{
-					Vector3 now = Snap(byValue * t, snapping);
-					target.position += now - applied;
-					applied = now;
-				});
+			return BlendableMoveBy(target, false, byValue, duration, snapping);
 		}
 
 		public static Tweener DOBlendableLocalMoveBy(this Transform target, Vector3 byValue, float duration, bool snapping = false)
+		{
+			return BlendableMoveBy(target, true, byValue, duration, snapping);
+		}
+
+		static Tweener BlendableMoveBy(Transform target, bool local, Vector3 byValue, float duration, bool snapping)
 		{
 			Vector3 applied = Vector3.zero;
 			return new Tweener(target, duration,
@@ -64,7 +61,10 @@ namespace DG.Tweening
 				t =>
 				{
 					Vector3 now = Snap(byValue * t, snapping);
-					target.localPosition += now - applied;
+					if (local)
+						target.localPosition += now - applied;
+					else
+						target.position += now - applied;
 					applied = now;
 				});
 		}
