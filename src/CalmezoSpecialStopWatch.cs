@@ -16,10 +16,11 @@ public class CalmezoSpecialStopWatch : MonoBehaviour {
 	}
 	
 	public void Reset(){
-		// Kills running hand tweens so a restart or manual check stops the countdown.
+		// Kills running hand and indicator tweens so a restart or manual check stops the countdown.
 		clockHand.DOKill();
 		clockHand.eulerAngles=Vector3.zero;
 		foreach(SpriteRenderer sr in colorIndicators){
+			sr.DOKill();
 			sr.color=Color.white;
 		}
 	}

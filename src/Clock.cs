@@ -65,14 +65,9 @@ public class Clock : MonoBehaviour {
 				if(currentHour==11 && hour==0){
 					hoursDiff=1;
 				}else{
-					// Wrapping past 12 uses this spin count. Example: 9 to 2 gives p=5.5, floored
-					// to 5.
-					float p=(hour+currentHour)/2.0f;
-					if(p%1==0)
-						p--;
-					else
-						p=Mathf.Floor(p);
-					hoursDiff=(int)p;
+					// Wrapping past 12 turns through the hours left to 12 and then to hour. Example:
+					// 9 to 2 gives 5.
+					hoursDiff=hour+12-currentHour;
 				}
 				float targetHourRot= hour*30-twelveOffset;
 				targetEzAngle=-(curHourRot+(360-(curHourRot-targetHourRot)));

@@ -40,4 +40,27 @@ public class ClockGameTests
 		Assert.Contains ("[scene] GameEndScreen", s.Text);
 		Assert.DoesNotContain ("[exception]", s.Text);
 	}
+
+	[Fact]
+	public void ACheckStopsTheWatchAndClocksTurnBackwardsAcrossTwelveInTheirHours ()
+	{
+		Session s = new Session ();
+		s.Load ("ClockGame");
+		// The countdown starts when the hand is back at 6 s; a check 2 s later stops it, and the
+		// indicators stay lit until the next question's countdown.
+		s.Wait (8f);
+		s.Click ("CheckButton");
+		s.Wait (2.5f);
+		for (int i = 1; i <= 5; i++)
+			Assert.Equal (1f, Session.Find ("StopWatch/Indicator" + i).GetComponent<SpriteRenderer> ().color.a);
+
+		// From 10 to 3 the hands turn through five hours, 7.5 s at 1.5 s an hour.
+		Clock clock = Session.Find ("Shelf/Clock3").GetComponent<Clock> ();
+		clock.setTime (10);
+		s.Wait (15.1f);
+		clock.setTime (3);
+		s.Wait (7.6f);
+		Assert.True (clock.canChange);
+		Assert.Equal (3, Hour ("Shelf/Clock3"));
+	}
 }
