@@ -115,9 +115,9 @@ public class CircleRandom {
     /// 2.5 with 3 gives 2500.
     /// </summary>
     public static int normalizeFloat(float initialValue, int decimals) {
-        // Splitting on '.' depends on the current culture's decimal separator; with no fraction
-        // part it is treated as one zero digit.
-        string[] numbers = initialValue.ToString().Split('.');
+        // The value is written with '.' whatever the current culture; with no fraction part it
+        // is treated as one zero digit.
+        string[] numbers = initialValue.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
         int nrOfDecimals;
         try {
             nrOfDecimals = numbers[1].Length;

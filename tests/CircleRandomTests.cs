@@ -33,7 +33,8 @@ public class CircleRandomTests
 	public void NormalizeFloatJoinsDigits ()
 	{
 		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		// Romanian writes decimals with a comma.
+		CultureInfo.CurrentCulture = new CultureInfo ("ro-RO");
 		try {
 			Assert.Equal (314, CircleRandom.normalizeFloat (3.14159f, 2));
 			Assert.Equal (2500, CircleRandom.normalizeFloat (2.5f, 3));
