@@ -377,12 +377,21 @@ public class ConnectForms : CaietMainGameScript {
 			return false;
 		}
 		
-		// Only the bounding boxes are compared, so touching boxes count as a hit even when the
-		// segments themselves don't cross.
+		// The bounding boxes must overlap and each segment's ends must lie on both sides of the
+		// other one (or on it), so touching boxes alone don't count as a hit.
 		return ((Mathf.Max(L1.StartPoint.x, L1.EndPoint.x) >= Mathf.Min(L2.StartPoint.x,L2.EndPoint.x)) &&
 			(Mathf.Max(L2.StartPoint.x,L2.EndPoint.x)>= Mathf.Min(L1.StartPoint.x, L1.EndPoint.x)) &&
 			(Mathf.Max(L1.StartPoint.y, L1.EndPoint.y) >= Mathf.Min(L2.StartPoint.y,L2.EndPoint.y)) &&
-			(Mathf.Max(L2.StartPoint.y,L2.EndPoint.y)>= Mathf.Min(L1.StartPoint.y, L1.EndPoint.y)));
+			(Mathf.Max(L2.StartPoint.y,L2.EndPoint.y)>= Mathf.Min(L1.StartPoint.y, L1.EndPoint.y)) &&
+			side(L1, L2.StartPoint) * side(L1, L2.EndPoint) <= 0 &&
+			side(L2, L1.StartPoint) * side(L2, L1.EndPoint) <= 0);
+	}
+	
+	/// <summary>
+	/// which side of the line the point lies on: positive on the left, negative on the right, 0 on it
+	/// </summary>
+	private float side(myLine L, Vector3 point) {
+		return (L.EndPoint.x - L.StartPoint.x) * (point.y - L.StartPoint.y) - (L.EndPoint.y - L.StartPoint.y) * (point.x - L.StartPoint.x);
 	}
 	
 	struct myLine {

@@ -38,4 +38,23 @@ public class ConnectFormsTests
 		Assert.Contains ("[scene] GameEndScreen", s.Text);
 		Assert.DoesNotContain ("[exception]", s.Text);
 	}
+
+	[Fact]
+	public void OnlyALineThatCrossesItselfBreaks ()
+	{
+		Session s = new Session ();
+		s.Load ("ConnectForms");
+		// Above the field: a curve whose last segment passes over the first one without crossing it.
+		s.Move (new Vector3 (-2f, 4.3f, 0f));
+		s.Down (null);
+		s.Move (new Vector3 (-0.8f, 4.9f, 0f));
+		s.Move (new Vector3 (-0.8f, 4.95f, 0f));
+		s.Move (new Vector3 (-1.5f, 4.85f, 0f));
+		Assert.DoesNotContain ("[sound] bad", s.Text);
+		Assert.Equal (4, Session.Find ("Line").GetComponent<LineRenderer> ().positionCount);
+		s.Move (new Vector3 (-1.5f, 4.4f, 0f));
+		Assert.Contains ("[sound] bad", s.Text);
+		Assert.Equal (0, Session.Find ("Line").GetComponent<LineRenderer> ().positionCount);
+		s.Up ();
+	}
 }
