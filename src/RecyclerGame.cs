@@ -15,7 +15,7 @@ public class ItemController : MonoBehaviour{
     private RecyclerGame mainScript;
     private Transform thisTransform;
 
-    public static bool canPickup = false;
+    public static bool canPickup = true;
     private bool isMousePressed;
     private Vector3 mousePos;
     public bool canInteract = true;
@@ -42,11 +42,12 @@ public class ItemController : MonoBehaviour{
     }
 
     void Update(){
-        // Runs on every item for any mouse release, so every item is sent down the nearest belt
+        // Runs on every item for any mouse release, so the held item is sent down the nearest belt
         // again and pickup is allowed again.
         if (Input.GetMouseButtonUp(0)){
+            if (isMousePressed)
+                mainScript.StartMovingTheItem(thisTransform);
             isMousePressed = false;
-            mainScript.StartMovingTheItem(thisTransform);
             canPickup = true;
         }
 
