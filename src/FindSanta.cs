@@ -90,10 +90,8 @@ public class FindSanta : CaietMainGameScript {
 			}
 			die(1);
 		} else {
+			// Clicks are allowed again when BlackoutEffect ends.
 			StartCoroutine(BlackoutEffect());
-			
-			// Clicks are allowed again at 3 s, around the end of the fade-out.
-			Invoke("BlackoutComplete", 3f);
 		}
 	}
 	
@@ -129,6 +127,8 @@ public class FindSanta : CaietMainGameScript {
 		// A hint plays 1 s after the fade-in, then every distanceSoundInterval seconds until a
 		// click.
 		InvokeRepeating("DistanceSpeak", 1, distanceSoundInterval);
+		// Only now, so a click always comes after the hints it cancels are scheduled.
+		BlackoutComplete();
 	}
 	
 	private void BlackoutComplete() {

@@ -30,4 +30,22 @@ public class FindSantaTests
 		Assert.Contains ("[scene] GameEndScreen", s.Text);
 		Assert.DoesNotContain ("[exception]", s.Text);
 	}
+
+	[Fact]
+	public void AFoundFigureStopsTheHintsEvenWhenClickedAsTheFadeEnds ()
+	{
+		Session s = new Session ();
+		s.Load ("FindSanta");
+		ObjectSequence santas = Session.Find ("Santas").GetComponent<ObjectSequence> ();
+		// One click while the picture still fades in, one just after.
+		s.Wait (3.2f);
+		s.Click ("Santas/" + santas.CurrentChild.name);
+		s.Wait (0.5f);
+		s.Click ("Santas/" + santas.CurrentChild.name);
+		int found = s.Log.Count;
+		Assert.Contains ("GOOD CLICK", s.Text);
+		// No hint until the next figure has faded in.
+		s.Wait (4.4f);
+		Assert.DoesNotContain (s.Log.GetRange (found, s.Log.Count - found), l => l.StartsWith ("[sound] distance"));
+	}
 }
