@@ -37,9 +37,11 @@ public class Vehicle : CaietMainGameScript
 
     public virtual void Reset()
     {
-        // Kinematic while moving it so the physics body keeps no leftover motion from the old
-        // spot.
+        // Kinematic while moving it; its motion is cleared as well, since a 2D body keeps it
+        // through the switch and would carry it over from the old spot.
         body.isKinematic = true;
+        body.velocity = Vector2.zero;
+        body.angularVelocity = 0f;
         this.transform.position = initPosition;
         this.transform.eulerAngles = initRotation;
         body.isKinematic = false;

@@ -47,4 +47,18 @@ public class TransportControllerTests
 		Assert.Contains ("[analytics] gameOver {game=TransportController, state=1}", s.Text);
 		Assert.DoesNotContain ("[exception]", s.Text);
 	}
+
+	[Fact]
+	public void ACartThatCrashesWhileJumpingStartsAgainAtRest ()
+	{
+		Session s = new Session ();
+		s.Load ("TransportController");
+		// A jump just before the rock hits it on the way up.
+		WaitUntilPast (s, "Cart", 8.8f);
+		s.Key (KeyCode.Space);
+		Assert.True (s.WaitFor ("Bad collision layer!", 1f));
+		float startY = Session.Find ("Cart").transform.position.y;
+		s.Wait (0.5f);
+		Assert.True (Session.Find ("Cart").transform.position.y <= startY + 0.01f, "the cart rose to " + Session.Find ("Cart").transform.position);
+	}
 }

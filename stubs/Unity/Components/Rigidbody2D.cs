@@ -14,6 +14,8 @@ namespace UnityEngine
 	{
 		// Motion is not copied by Instantiate: a clone starts at rest.
 		[NonSerialized] public Vector2 velocity;
+		// Held only: the stand-in turns no body by itself.
+		[NonSerialized] public float angularVelocity;
 		public float drag;
 		public float gravityScale = 1f;
 		public float mass = 1f;
@@ -23,17 +25,14 @@ namespace UnityEngine
 		[NonSerialized] Vector2 force;
 
 		/// <summary>A kinematic body is moved only by its velocity and by scripts; making one
-		/// kinematic clears its motion.</summary>
+		/// kinematic drops its pending force and keeps its velocity, as in Unity.</summary>
 		public bool isKinematic
 		{
 			get { return kinematic; }
 			set
 			{
 				if (value && !kinematic)
-				{
-					velocity = Vector2.zero;
 					force = Vector2.zero;
-				}
 				kinematic = value;
 			}
 		}
