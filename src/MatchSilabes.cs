@@ -199,7 +199,7 @@ public class MatchSilabes : CaietMainGameScript
         {
             if (!isOneRepeating(images))
             {
-                InstantiateNewImage(images[Random.Range(0, images.Count - 1)] - 1);
+                InstantiateNewImage(images[Random.Range(0, images.Count)] - 1);
                 Debug.Log("Adding new image from existing ones!");
             }
             else
@@ -258,6 +258,10 @@ public class MatchSilabes : CaietMainGameScript
     }
     private void InstantiateNewImage(int index, Transform gridPosition = null)
     {
+        if (gridPosition == null && getImageCount().Count == grid.Length * grid[0].elements.Length)
+        {
+            return;
+        }
         Randomizer randomX = new Randomizer(1, 5, true);
         Randomizer randomY = new Randomizer(1, 3, true);
         int randX = 0;
@@ -276,7 +280,7 @@ public class MatchSilabes : CaietMainGameScript
             }
 
             randY = randomY.getRandom(false) - 1;
-        } while (grid[randY].elements[randX].transform.childCount > 0);
+        } while (gridPosition == null && grid[randY].elements[randX].transform.childCount > 0);
 
         Transform futureParrent = grid[randY].elements[randX].transform;
         if (gridPosition != null)
