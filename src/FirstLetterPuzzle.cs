@@ -75,6 +75,7 @@ public class FirstLetterPuzzle : CaietMainGameScript
                 Transform tImg = image.transform.parent;
                 ImageController ictr = image.gameObject.GetComponent<ImageController>();
                 tImg.position = ictr.originalPosition;
+                ictr.hasMoved = false;
                 image.gameObject.GetComponent<ImageController>().canMove = true;
                 Transform arrows = tImg.GetChild(0);
                 foreach (Transform tr in arrows)
@@ -141,9 +142,9 @@ public class FirstLetterPuzzle : CaietMainGameScript
 
             foreach (ObjectSequence otherImage in images)
             {
-                // Images are matched by current child name, so two images with the same child name
-                // never block each other.
-                if (otherImage.CurrentChild.name == osImage.CurrentChild.name)
+                // Only the clicked picture itself is skipped; every other picture, even one showing
+                // the same child, blocks the move.
+                if (otherImage == osImage)
                 {
                     continue;
                 }
@@ -210,9 +211,9 @@ public class FirstLetterPuzzle : CaietMainGameScript
             }
             trigger.gameObject.SetActive(false);
             nrOfGoodMoves++;
-            // The level is complete when the number of good moves reaches the number of pictures.
+            // The level is complete when the number of good moves reaches the number of letters.
             // Each letter trigger is turned off after a match, so it cannot count twice.
-            if (nrOfGoodMoves >= images.Count)
+            if (nrOfGoodMoves >= letters.Count)
             {
                 canClick = false;
                 currentLevel++;

@@ -6,6 +6,9 @@ using EduUtils.Visual;
 /// Left, Down), a Frame and the Picture: four words, one per letter, each with two drawings.
 /// MatchN holds a Frame and the Letter trigger that PicN must reach; PathModifier_Dir triggers
 /// turn a picture; replay puts the level back. Pictures lie nearest the camera to take the clicks.
+/// Level 1 also holds a third picture with no letter of its own, starting on a PathModifier, so the
+/// scene shows two things the game's levels allow: more pictures than letters, and a picture whose
+/// start cell overlaps a modifier.
 /// </summary>
 public static class FirstLetterPuzzleScene
 {
@@ -16,7 +19,7 @@ public static class FirstLetterPuzzleScene
 
 	// Name, cell x, cell y and, for a picture, its starting arrow.
 	static readonly string[][] Levels = {
-		new[] { "Pic -4 1 Right", "Pic -2 -2 Up", "Match 0 1", "Match -2 2" },
+		new[] { "Pic -4 1 Right", "Pic -2 -2 Up", "Pic 3 -2 Left", "Match 0 1", "Match -2 2", "PathModifier_Up 3 -2" },
 		new[] { "Pic -4 0 Right", "Pic 3 -1 Left", "Match -1 2", "Match 1 -3", "PathModifier_Up -1 0", "PathModifier_Down 1 -1" },
 		new[] { "Pic -5 2 Down", "Pic 4 2 Left", "Pic 2 -2 Up", "Match -2 -1", "Match 0 2", "Match -1 0",
 			"PathModifier_Right -5 -1", "PathModifier_Left 2 0" }

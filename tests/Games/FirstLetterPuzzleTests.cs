@@ -38,4 +38,39 @@ public class FirstLetterPuzzleTests
 		Assert.Contains ("[scene] GameEndScreen", s.Text);
 		Assert.DoesNotContain ("[exception]", s.Text);
 	}
+
+	[Fact]
+	public void ALevelEndsWhenItsLettersAreMatchedThoughAPictureIsLeftOver ()
+	{
+		Session s = new Session ();
+		s.Load ("FirstLetterPuzzle");
+		// Level 1 has two letters and three pictures; Pic3 has no letter of its own.
+		foreach (string path in new[] { "Level1/Pic1", "Level1/Pic2" })
+			for (int clicks = 0; Pointing (path) && clicks < 10; clicks++)
+				s.Click (path + "/Picture");
+		s.Wait (2f);
+		Assert.Equal (2, s.Log.Count (l => l == "GOOD MOVE"));
+		Assert.True (Session.Find ("Level2").activeSelf);
+	}
+
+	[Fact]
+	public void ReplayPutsBackTheArrowOfAPictureThatStartsOnAPathModifier ()
+	{
+		Session s = new Session ();
+		s.Load ("FirstLetterPuzzle");
+		// Pic3 starts pointing Left on PathModifier_Up. Every mouse event over the replay button
+		// replays, so the modifier's turn comes last only when the mouse leaves the button before the
+		// next physics step. Each pass takes seven frames, so in six passes the mouse passes over the
+		// button at each frame of the six-frame physics cycle.
+		Transform arrows = Session.Find ("Level1/Pic3/Arrows").transform;
+		for (int i = 0; i < 6; i++) {
+			s.Click ("Level1/Pic3/Picture");
+			s.Move ("Level1/replay");
+			s.Move (Vector3.zero);
+			s.Wait (2f / 60f);
+			Assert.Equal (new Vector3 (4.5f, -3f, -1f), arrows.position);
+			Assert.True (arrows.Find ("Left").gameObject.activeSelf);
+			Assert.False (arrows.Find ("Up").gameObject.activeSelf);
+		}
+	}
 }
