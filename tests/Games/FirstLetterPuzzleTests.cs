@@ -22,6 +22,7 @@ public class FirstLetterPuzzleTests
 		for (int i = 0; i < 3; i++)
 			s.Click ("Level1/Pic2/Picture");
 		Assert.Contains ("[sound] bad", s.Text);
+		// Level 1's third picture has no letter: the level ends without it.
 		int[] pictures = { 2, 2, 3 };
 		for (int level = 1; level <= 3; level++) {
 			for (int pic = 1; pic <= pictures [level - 1]; pic++) {
@@ -37,20 +38,6 @@ public class FirstLetterPuzzleTests
 		Assert.Contains ("[analytics] gameOver {game=FirstLetterPuzzle, state=1}", s.Text);
 		Assert.Contains ("[scene] GameEndScreen", s.Text);
 		Assert.DoesNotContain ("[exception]", s.Text);
-	}
-
-	[Fact]
-	public void ALevelEndsWhenItsLettersAreMatchedThoughAPictureIsLeftOver ()
-	{
-		Session s = new Session ();
-		s.Load ("FirstLetterPuzzle");
-		// Level 1 has two letters and three pictures; Pic3 has no letter of its own.
-		foreach (string path in new[] { "Level1/Pic1", "Level1/Pic2" })
-			for (int clicks = 0; Pointing (path) && clicks < 10; clicks++)
-				s.Click (path + "/Picture");
-		s.Wait (2f);
-		Assert.Equal (2, s.Log.Count (l => l == "GOOD MOVE"));
-		Assert.True (Session.Find ("Level2").activeSelf);
 	}
 
 	[Fact]
