@@ -481,7 +481,7 @@ public class Crush : CaietMainGameScript
 					candy.isFalling = true;
 
 					CrushCandyElement candy1 = candy;
-					candy.transform.DOBlendableMoveBy (Vector3.zero - candy.transform.localPosition, timeCalc.calcTime (candy.transform.localPosition, Vector3.zero)).SetEase (Ease.Linear).OnComplete (() => {
+					candy.transform.DOBlendableLocalMoveBy (Vector3.zero - candy.transform.localPosition, timeCalc.calcTime (candy.transform.localPosition, Vector3.zero)).SetEase (Ease.Linear).OnComplete (() => {
 						doneFall (candy1);
 					});
 				}

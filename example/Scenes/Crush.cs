@@ -52,10 +52,15 @@ public static class CrushScene
 		open.SetActive (false);
 	}
 
-	/// <summary>Rows of cells, one unit apart, the top row at y = top; board cells take clicks.</summary>
+	/// <summary>
+	/// Rows of cells, one local unit apart, the top row at y = top; board cells take clicks. The
+	/// grid is scaled to 0.8 as a board laid out in the editor would be, so a local offset under a
+	/// cell is not a world one.
+	/// </summary>
 	static GridRep Grid (string name, float top, bool board)
 	{
 		GameObject grid = Kit.Obj (name);
+		grid.transform.localScale = new Vector3 (0.8f, 0.8f, 1f);
 		for (int i = 0; i < Rows; i++) {
 			GameObject row = Kit.Obj ("Row" + i, grid, 0f, top - i);
 			for (int j = 0; j < Cols; j++) {

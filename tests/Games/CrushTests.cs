@@ -23,6 +23,37 @@ public class CrushTests
 	}
 
 	[Fact]
+	public void AfterAMatchThePiecesFallOntoTheirCells ()
+	{
+		var s = new Session ();
+		s.Load ("Crush");
+		s.Wait (3f);
+		Func<int, string> path = n => "Grid/Row" + n / C + "/Cell" + n % C;
+		Func<int, Transform> cell = n => Session.Find (path (n)).transform;
+		Sprite[] b = Enumerable.Range (0, R * C).Select (n => cell (n).GetChild (0).GetComponent<SpriteRenderer> ().sprite).ToArray ();
+		// the swap of unlike neighbours that makes the lowest line, so pieces above it fall
+		int[] m = { 0, 0, -1 };
+		for (int a = 0; a < R * C; a++)
+			foreach (int c in new[] { a % C < C - 1 ? a + 1 : a, a + C < R * C ? a + C : a }.Where (c => b [c] != b [a])) {
+				var t = (Sprite[])b.Clone ();
+				(t [a], t [c]) = (b [c], b [a]);
+				int row = Runs (t, a).Concat (Runs (t, c)).Select (k => k / C).DefaultIfEmpty (-1).Max ();
+				if (row > m [2])
+					m = new[] { a, c, row };
+			}
+		Assert.True (m [2] > 0);
+		s.Click (path (m [0]));
+		s.Click (path (m [1]));
+		// then until every cell holds one piece, neither falling nor exploding
+		s.Wait (1f);
+		Func<Transform, bool> busy = p => p.GetComponent<CrushCandyElement> ().isFalling || p.GetChild (0).gameObject.activeSelf;
+		for (int i = 0; i < 40 && Enumerable.Range (0, R * C).Any (n => cell (n).childCount != 1 || busy (cell (n).GetChild (0))); i++)
+			s.Wait (0.25f);
+		for (int n = 0; n < R * C; n++)
+			Assert.True (cell (n).GetChild (0).position == cell (n).position, cell (n).GetChild (0).name + " at " + cell (n).GetChild (0).position + ", its cell at " + cell (n).position);
+	}
+
+	[Fact]
 	public void SwapsFreeTheChestSymbolsUntilTheGameEnds ()
 	{
 		var s = new Session ();
