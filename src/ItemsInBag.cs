@@ -60,7 +60,7 @@ public class ItemsInBag : CaietMainGameScript
         // Raycasts from the pointer's world position; a hit counts only if the collider shares the
         // dragged item's name and is not the item itself, so the item's own collider under the
         // pointer is skipped.
-        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.one);
+        RaycastHit2D hit = System.Array.Find(Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.one), h => h.collider.gameObject != item);
         if (hit.collider != null &&
             hit.collider.gameObject.name == item.name &&
             hit.collider.gameObject != item)

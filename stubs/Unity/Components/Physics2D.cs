@@ -75,8 +75,20 @@ namespace UnityEngine
 		/// </summary>
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
+			RaycastHit2D[] hits = RaycastAll(origin, direction, distance, layerMask);
+			return hits.Length > 0 ? hits[0] : new RaycastHit2D();
+		}
+
+		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
+		{
+			return RaycastAll(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
+		}
+
+		/// <summary>Every collider along the ray, in Raycast's order: the one Raycast gives first.</summary>
+		static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
+		{
 			Vector2 dir = direction.normalized;
-			RaycastHit2D best = new RaycastHit2D();
+			List<RaycastHit2D> hits = new List<RaycastHit2D>();
 			foreach (Collider2D c in ActiveColliders())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0)
@@ -85,14 +97,15 @@ namespace UnityEngine
 				Vector2 normal;
 				if (!c.GetShape().Ray(origin, dir, distance, out t, out normal))
 					continue;
-				if (best.collider != null && !Before(t, c, best))
-					continue;
-				best.collider = c;
-				best.distance = t;
-				best.point = origin + dir * t;
-				best.normal = normal;
+				RaycastHit2D hit = new RaycastHit2D();
+				hit.collider = c;
+				hit.distance = t;
+				hit.point = origin + dir * t;
+				hit.normal = normal;
+				hits.Add(hit);
 			}
-			return best;
+			hits.Sort((a, b) => Before(a.distance, a.collider, b) ? -1 : Before(b.distance, b.collider, a) ? 1 : 0);
+			return hits.ToArray();
 		}
 
 		static bool Before(float t, Collider2D c, RaycastHit2D best)
