@@ -86,11 +86,11 @@ public class CarController : MonoBehaviour {
 				carNoise.Stop();
 			}
 		}
-		// This clamp only changes curspeed; it never writes back to the rigidbody, so the velocity
-		// is not limited here.
+		// Above maxspeed the body's velocity is cut back to maxspeed.
 		if (curspeed.magnitude>maxspeed) {
 			curspeed = curspeed.normalized;
 			curspeed *= maxspeed;
+			carRigidbody2D.velocity = curspeed;
 		}
 		if (moveUp) {
 			carRigidbody2D.AddForce(transform.right * power);

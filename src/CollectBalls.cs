@@ -260,10 +260,11 @@ public class CollectBalls : CaietMainGameScript
     private System.Collections.IEnumerator ReAddCollisionCheck(GameObject trigger, float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        // Restores the normal sorting order and makes the ball collectable again once it lies
-        // still.
+        // Restores the normal sorting order and, while the first part lasts, makes the ball
+        // collectable again once it lies still.
         trigger.GetComponent<SpriteRenderer>().sortingOrder = 1;
-        trigger.GetOrAddComponent<EduUtils.Events.ColliderEventSystem>().TriggerEntered += DoCheck;
+        if (isFirstPart)
+            trigger.GetOrAddComponent<EduUtils.Events.ColliderEventSystem>().TriggerEntered += DoCheck;
     }
 
     private Vector3 GetBallCoords()

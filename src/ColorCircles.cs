@@ -161,10 +161,11 @@ public class ColorCircles : CaietMainGameScript
             {
                 circles[winingCircleIndex].elements[i].SetActive(false);
             }
+            // Hides the win effect shown for this stack, the one before winEffectIndex.
             if (winEffectIndex > 0)
-                winEffects[winEffectIndex-1].SetActive(true);
+                winEffects[winEffectIndex-1].SetActive(false);
             else
-                winEffects[0].SetActive(true);
+                winEffects[winEffects.Length-1].SetActive(false);
             // If the circle that blocked the middle ring has since been emptied, the middle ring
             // may move now.
             if (middleCircleNextMoveIndex >= 0 && VizibleCircleIndex(middleCircleNextMoveIndex) == -1)

@@ -82,7 +82,9 @@ public class FallingSnowflakes : CaietMainGameScript {
 	}
 	
 	private void GoodEffectDone(ParticleSystemEvent target) {
-		if(NoMorePairs()) {
+		// canClick is false once the wave is cleared, so a second effect ending before the next
+		// wave settles does nothing.
+		if(canClick == true && NoMorePairs()) {
 			canClick = false;
 			toDestroySnowflakes = new List<GameObject>();
 			foreach(GameObject t in snowflakes) {

@@ -125,13 +125,14 @@ public class Folower : CaietMainGameScript
 
         // Dropping off the left edge sends the camera back to the last waypoint reached and places
         // the character at local x -3.34. Scrolling stops for 1 s, and a slowdown is applied as a
-        // penalty.
+        // penalty unless one is already running.
         if (transform.localPosition.x <= minLocalX)
         {
             camMover.canMove = false;
             camMover.transform.position = waypoints[currentWaypointIndex].position;
             transform.localPosition = new Vector3(-3.34f,0,transform.localPosition.z);
-            StartCoroutine(doSlowDown());
+            if (!slowedDownn)
+                StartCoroutine(doSlowDown());
             Invoke("RestartCameraMove",1f);
         }
         targetPosition =
