@@ -22,6 +22,17 @@ public class CrushTests
 		}
 	}
 
+	/// <summary>The swaps of unlike neighbours a and c, each with the cells of the lines it makes.</summary>
+	static IEnumerable<(int a, int c, List<int> runs)> Swaps (Sprite[] b)
+	{
+		for (int a = 0; a < R * C; a++)
+			foreach (int c in new[] { a % C < C - 1 ? a + 1 : a, a + C < R * C ? a + C : a }.Where (c => b [c] != b [a])) {
+				var t = (Sprite[])b.Clone ();
+				(t [a], t [c]) = (b [c], b [a]);
+				yield return (a, c, Runs (t, a).Concat (Runs (t, c)).ToList ());
+			}
+	}
+
 	[Fact]
 	public void AfterAMatchThePiecesFallOntoTheirCells ()
 	{
@@ -32,18 +43,10 @@ public class CrushTests
 		Func<int, Transform> cell = n => Session.Find (path (n)).transform;
 		Sprite[] b = Enumerable.Range (0, R * C).Select (n => cell (n).GetChild (0).GetComponent<SpriteRenderer> ().sprite).ToArray ();
 		// the swap of unlike neighbours that makes the lowest line, so pieces above it fall
-		int[] m = { 0, 0, -1 };
-		for (int a = 0; a < R * C; a++)
-			foreach (int c in new[] { a % C < C - 1 ? a + 1 : a, a + C < R * C ? a + C : a }.Where (c => b [c] != b [a])) {
-				var t = (Sprite[])b.Clone ();
-				(t [a], t [c]) = (b [c], b [a]);
-				int row = Runs (t, a).Concat (Runs (t, c)).Select (k => k / C).DefaultIfEmpty (-1).Max ();
-				if (row > m [2])
-					m = new[] { a, c, row };
-			}
-		Assert.True (m [2] > 0);
-		s.Click (path (m [0]));
-		s.Click (path (m [1]));
+		var m = Swaps (b).Where (w => w.runs.Count > 0).OrderByDescending (w => w.runs.Max () / C).First ();
+		Assert.True (m.runs.Max () / C > 0);
+		s.Click (path (m.a));
+		s.Click (path (m.c));
 		// then until every cell holds one piece, neither falling nor exploding
 		s.Wait (1f);
 		Func<Transform, bool> busy = p => p.GetComponent<CrushCandyElement> ().isFalling || p.GetChild (0).gameObject.activeSelf;
@@ -74,14 +77,7 @@ public class CrushTests
 			if (b [R * C - 1] == null)
 				continue;
 			// swaps of unlike neighbours: first one that frees the symbol, else the lowest line
-			var swaps = new List<int[]> ();
-			for (int a = 0; a < R * C; a++)
-				foreach (int c in new[] { a % C < C - 1 ? a + 1 : a, a + C < R * C ? a + C : a }.Where (c => b [c] != b [a])) {
-					var t = (Sprite[])b.Clone ();
-					(t [a], t [c]) = (b [c], b [a]);
-					var runs = Runs (t, a).Concat (Runs (t, c)).ToList ();
-					swaps.Add (new[] { a, c, runs.Count == 0 ? 999 : runs.Contains (target == a ? c : target == c ? a : target) ? -99 : -runs.Max () / C });
-				}
+			var swaps = Swaps (b).Select (w => new[] { w.a, w.c, w.runs.Count == 0 ? 999 : w.runs.Contains (target == w.a ? w.c : target == w.c ? w.a : target) ? -99 : -w.runs.Max () / C }).ToList ();
 			int[] m = moves++ == 0 ? swaps.First (w => w [2] == 999) : swaps.OrderBy (w => w [2]).First ();
 			s.Click (cell (m [0]));
 			s.Click (cell (m [1]));
